@@ -55,7 +55,7 @@ namespace XRC_9000_Launcher
 
     public abstract class ControllerConnectionArgs
     {
-        private String nm;
+        private String nm = "";
         public String Name
         {
             get => nm;

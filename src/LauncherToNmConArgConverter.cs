@@ -10,7 +10,7 @@ namespace XRC_9000_Launcher
             List<NtiConnectionArgs> nmConArgsList = new List<NtiConnectionArgs>();
             NtiConnectionArgs nmConArgs;
 
-            foreach (ControllerConnectionArgs conArgs in groupArgs.ccip)
+            foreach (ControllerConnectionArgs conArgs in groupArgs.GrpIpConArgs.Values)
             {
                 nmConArgs = Convert(conArgs);
                 if (nmConArgs != null)
