@@ -139,7 +139,7 @@ namespace XRC_9000_Launcher.FormUtil
                     {
                         // Taken when value is zero or Max is still unknown; only the percentage is
                         // reset, and the units label and bar keep their last contents.
-                        lblPercentage.Text = 0 + Translator.Lang.GetString("@TransferIndicator_Percent");
+                        lblPercentage.Text = string.Format(Translator.Lang.GetString("@TransferIndicator_Percent"), 0);
                     }
                 }
                 else
