@@ -14,22 +14,11 @@ namespace Tests
     {
         private readonly LauncherToNmConArgConverter converter = new LauncherToNmConArgConverter();
 
-        private static ControllerConnectionIpArgs Ip(string name, string address, int port)
-        {
-            return new ControllerConnectionIpArgs
-            {
-                Name = name,
-                IpAddress = IPAddress.Parse(address),
-                Port = port,
-                DeviceType = (ComEnum.DeviceTypeEnum)3
-            };
-        }
-
         [Fact]
         public void ConvertsEachKindOfConnection()
         {
-            var socket = Assert.IsType<NtiSocketConnectionArgs>(converter.Convert(Ip("Press", "192.0.2.1", 502)));
-            Assert.Equal(new object[] { "Press", "192.0.2.1", IPAddress.Parse("192.0.2.1"), 502, 3 },
+            var socket = Assert.IsType<NtiSocketConnectionArgs>(converter.Convert(DataEncodingTests.Ip("Press", "192.0.2.1", 502)));
+            Assert.Equal(new object[] { "Press", "192.0.2.1", IPAddress.Parse("192.0.2.1"), 502, 4 },
                 new object[] { socket.ConnectionName, socket.Host, socket.IpAddress, socket.Port, (int)socket.Device });
 
             var serialArgs = new ControllerConnectionSerialArgs
@@ -57,7 +46,7 @@ namespace Tests
         public void ConvertsTheMembersOfADecodedGroup()
         {
             var group = new ControllerConnectionGroupArgs { Name = "Cell" };
-            foreach (var member in new[] { Ip("A1", "192.0.2.7", 503), Ip("A2", "192.0.2.8", 504) })
+            foreach (var member in new[] { DataEncodingTests.Ip("A1", "192.0.2.7", 503), DataEncodingTests.Ip("A2", "192.0.2.8", 504) })
             {
                 group.GrpIpConArgs.Add(member.ConToken, member);
             }
@@ -75,7 +64,7 @@ namespace Tests
         public void DisplayNameIsTheLongerNameAndIsSharedWithTheOther()
         {
             var args = new ConnectionArgs();
-            args.SetConArgs(Ip("Press", "192.0.2.1", 502));
+            args.SetConArgs(DataEncodingTests.Ip("Press", "192.0.2.1", 502));
 
             Assert.Equal("Press", args.ToString());
             Assert.Equal("Press", args.GetSerialArgs().Name);

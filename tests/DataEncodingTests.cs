@@ -13,7 +13,7 @@ namespace Tests
 {
     public class DataEncodingTests
     {
-        private static ControllerConnectionIpArgs Ip(string name, string address, int port)
+        internal static ControllerConnectionIpArgs Ip(string name, string address, int port)
         {
             return new ControllerConnectionIpArgs
             {
