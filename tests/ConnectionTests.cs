@@ -75,18 +75,21 @@ namespace Tests
         }
 
         [Fact]
-        public void ModemCloneCopiesTheModemSettings()
+        public void ModemCloneCopiesEverySetting()
         {
             var modem = new ControllerConnectionModemArgs
             {
+                Name = "Remote", ComPort = "COM2", Baudrate = 2400, PhoneNumber = "555-0100", EnableModem = true,
+                DeviceType = (ComEnum.DeviceTypeEnum)5,
                 DialNumber = "555-0199", IsSwitchPort = true, SwitchPortSend = "AT", SwitchPortExpect = "OK", SwitchPortDelay = 3
             };
 
             var clone = (ControllerConnectionModemArgs)modem.Clone();
 
             Assert.NotSame(modem, clone);
-            Assert.Equal(new object[] { "555-0199", true, "AT", "OK", 3 },
-                new object[] { clone.DialNumber, clone.IsSwitchPort, clone.SwitchPortSend, clone.SwitchPortExpect, clone.SwitchPortDelay });
+            Assert.Equal(new object[] { "Remote", modem.ConToken, "COM2", 2400, "555-0100", true, 5, "555-0199", true, "AT", "OK", 3 },
+                new object[] { clone.Name, clone.ConToken, clone.ComPort, clone.Baudrate, clone.PhoneNumber, clone.EnableModem,
+                    (int)clone.DeviceType, clone.DialNumber, clone.IsSwitchPort, clone.SwitchPortSend, clone.SwitchPortExpect, clone.SwitchPortDelay });
             Assert.Null(((ControllerConnectionModemArgs)new ControllerConnectionModemArgs().Clone()).DialNumber);
         }
 

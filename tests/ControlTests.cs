@@ -31,11 +31,32 @@ namespace Tests
                 indicator.Clear();
                 Assert.Equal("0%", Child<Label>(indicator, "lblPercentage").Text);
 
+                indicator.Max = 3000000000;
+                Assert.Equal("3000000000 KB", Child<Label>(indicator, "lblTotalToComplete").Text);
+
                 var cancelled = false;
                 indicator.UserClickedCancel += (s, e) => cancelled = true;
                 Child<Button>(indicator, "btnCancel").PerformClick();
                 Assert.True(cancelled);
             }
+        }
+
+        private class TimedIndicator : TransferIndicator
+        {
+            public System.Timers.Timer Timer => estTimer;
+        }
+
+        [Fact]
+        public void TransferIndicatorStopsItsTimerOnRestartAndDispose()
+        {
+            var indicator = new TimedIndicator();
+            indicator.Start();
+            var first = indicator.Timer;
+            indicator.Start();
+            Assert.False(first.Enabled);
+
+            indicator.Dispose();
+            Assert.False(indicator.Timer.Enabled);
         }
 
         private static KeyEventArgs Type(TextBox box, Keys key)
@@ -64,6 +85,25 @@ namespace Tests
                 Assert.True(Type(box, Keys.Back).SuppressKeyPress);
                 Assert.Equal(2, box.SelectionStart);
                 Assert.Equal("10.1.2.3", box.Text);
+
+                box.SelectionStart = 1;
+                Assert.True(Type(box, Keys.OemPeriod | Keys.Shift).SuppressKeyPress);
+                Assert.Equal(1, box.SelectionStart);
+            }
+        }
+
+        [Fact]
+        public void IpMaskTakesDigitsInTextWithFewerThanThreeDots()
+        {
+            using (var box = new TextBox { Text = "1.2" })
+            {
+                box.SelectionStart = 2;
+                Assert.False(Type(box, Keys.D5).SuppressKeyPress);
+
+                box.Text = "123.";
+                box.SelectionStart = 3;
+                Assert.False(Type(box, Keys.D5).SuppressKeyPress);
+                Assert.Equal(4, box.SelectionStart);
             }
         }
 

@@ -167,5 +167,15 @@ namespace Tests
 
             Assert.Throws<IOException>(() => Decode(data));
         }
+
+        [Fact]
+        public void Sr28RefusesAnAddressItCannotReadBack()
+        {
+            var os = new MemoryStream();
+
+            Assert.Throws<IOException>(() => DataEncodingFactory.Encode(
+                new List<ControllerConnectionArgs> { Ip("Press", "192.0.2.1", 502), Ip("Six", "fd00::5", 503) }, os));
+            Assert.Equal(0, os.Length);
+        }
     }
 }

@@ -53,10 +53,17 @@ namespace ConnectionFile
 
             if (args.Length == 2)
             {
-                using (var os = File.Create(args[1]))
+                var os = new MemoryStream();
+                try
                 {
                     DataEncodingFactory.Encode(results.Records, os);
                 }
+                catch (IOException ex)
+                {
+                    Console.Error.WriteLine("Cannot write {0}: {1}", args[1], ex.Message);
+                    return 1;
+                }
+                File.WriteAllBytes(args[1], os.ToArray());
                 Console.WriteLine("Wrote {0} records to {1}", results.Records.Count, args[1]);
             }
             return 0;

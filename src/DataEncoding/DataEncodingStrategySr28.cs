@@ -254,6 +254,8 @@ namespace XRC_9000_Launcher.DataEncoding
 
         private void EncodeIpArgs(ControllerConnectionIpArgs ipArgs, Stream os)
         {
+            if (ipArgs.IpAddress.AddressFamily != System.Net.Sockets.AddressFamily.InterNetwork)
+                throw new IOException("Only IPv4 addresses can be saved!");
             EncodeBaseSingularArgs(ipArgs, os);
             os.Write(ipArgs.IpAddress.GetAddressBytes());
             ByteShift.PutUint16(ipArgs.Port, os);

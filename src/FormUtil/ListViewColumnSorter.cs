@@ -38,7 +38,7 @@ namespace XRC_9000_Launcher.FormUtil
                 {
                     return intX.CompareTo(intY);
                 }
-                return intY.CompareTo(intX);
+                return OrderOfSort == System.Windows.Forms.SortOrder.Descending ? intY.CompareTo(intX) : 0;
             }
             compareResult = ObjectCompare.Compare(listviewX.SubItems[ColumnToSort].Text,
                                                         listviewY.SubItems[ColumnToSort].Text);

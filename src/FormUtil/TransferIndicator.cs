@@ -137,9 +137,10 @@ namespace XRC_9000_Launcher.FormUtil
                     }
                     else
                     {
-                        // Taken when value is zero or Max is still unknown; only the percentage is
-                        // reset, and the units label and bar keep their last contents.
+                        // Taken when value is zero or Max is still unknown; the percentage reads 0 and
+                        // the units label shows the value, while the bar keeps its last contents.
                         lblPercentage.Text = string.Format(Translator.Lang.GetString("@TransferIndicator_Percent"), 0);
+                        lblUnitsCompleted.Text = value.ToString();
                     }
                 }
                 else
@@ -163,9 +164,9 @@ namespace XRC_9000_Launcher.FormUtil
                 if (!this.InvokeRequired)
                 {
                     // For Max 200 and units text "KB" the label reads "200 KB"; the bar's Maximum
-                    // follows Max through an int cast.
+                    // follows Max, capped at int.MaxValue.
                     lblTotalToComplete.Text = _max + " " + unitsText;
-                    progressBar.Maximum = (int)_max;
+                    progressBar.Maximum = (int)Math.Min(_max, int.MaxValue);
                 }
                 else
                 {
@@ -278,11 +279,12 @@ namespace XRC_9000_Launcher.FormUtil
         System.DateTime transferStartDT;
 
         /// <summary>
-        /// Each call resets the moment that both the estimate and the seven-second timeout are
-        /// measured from, then ticks every 100 ms until Stop.
+        /// Each call stops the previous timer and resets the moment that both the estimate and the
+        /// seven-second timeout are measured from, then ticks every 100 ms until Stop.
         /// </summary>
         public void Start()
         {
+            Stop();
             transferStartDT = System.DateTime.Now;
             estTimer = new System.Timers.Timer(100);
             estTimer.AutoReset = true;
@@ -348,11 +350,11 @@ namespace XRC_9000_Launcher.FormUtil
                         if (value > 0 && secondsElapsed > 0)
                         {
                             unitsPerSec = value / secondsElapsed;
-                            estSec = ((int)_max - value) / unitsPerSec;
+                            estSec = ((double)_max - value) / unitsPerSec;
                         }
 
-                        // Convert.ToInt32 rounds the estimate to whole seconds; only the Minutes
-                        // and Seconds parts are shown below, so 3725 seconds reads as 2 minutes 5
+                        // Convert.ToInt32 rounds the estimate to whole seconds; whole minutes and
+                        // the Seconds part are shown below, so 3725 seconds reads as 62 minutes 5
                         // seconds.
                         System.TimeSpan ts = new System.TimeSpan(0, 0, 0, System.Convert.ToInt32(estSec)); ;
 
@@ -360,9 +362,9 @@ namespace XRC_9000_Launcher.FormUtil
 
                         // The minutes part is left out when it is zero, so a short estimate shows
                         // seconds only.
-                        if (ts.Minutes > 0)
+                        if ((int)ts.TotalMinutes > 0)
                         {
-                            sb.Append(ts.Minutes.ToString());
+                            sb.Append(((int)ts.TotalMinutes).ToString());
                             sb.Append(Translator.Lang.GetString("@TransferIndicator_KEY_1"));
                         }
 
@@ -427,11 +429,15 @@ namespace XRC_9000_Launcher.FormUtil
         int lastPercentage = 0;
 
         /// <summary>
-        /// Disposes the designer's component container only when disposing is true, then the base
-        /// control.
+        /// Stops the timer and disposes the designer's component container only when disposing is
+        /// true, then the base control.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                Stop();
+            }
             if (disposing && components != null)
             {
                 components.Dispose();

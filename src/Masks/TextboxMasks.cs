@@ -23,7 +23,7 @@ namespace XRC_9000_Launcher.Masks
             if (e.KeyCode != Keys.Left && e.KeyCode != Keys.Right && e.KeyCode != Keys.Home && e.KeyCode != Keys.End && e.KeyCode != Keys.Space)
             {
                 //Typing not used for command entry
-                if (!(e.Shift && e.KeyCode == Keys.Decimal && e.KeyCode == Keys.OemPeriod))
+                if (!(e.Shift && (e.KeyCode == Keys.Decimal || e.KeyCode == Keys.OemPeriod)))
                 {
                     int nthPeriod = 0;  //Start of search for nth period section
                     int nextPeriod = 0; //Nth period instance
@@ -79,11 +79,11 @@ namespace XRC_9000_Launcher.Masks
                                         if (obj.Text.Substring(curStart, 1).Equals("."))
                                         {
                                             curStart++;
-                                            if (obj.Text.Substring(curStart, 1).Equals("_"))
+                                            if (curStart < obj.TextLength && obj.Text.Substring(curStart, 1).Equals("_"))
                                             {
                                                 obj.Text = obj.Text.Remove(curStart, 1);
                                             }
-                                            else if (obj.Text.Substring(curStart, 1) != ".")
+                                            else if (curStart < obj.TextLength && obj.Text.Substring(curStart, 1) != ".")
                                             {
                                                 e.SuppressKeyPress = true;
                                             }
@@ -108,7 +108,7 @@ namespace XRC_9000_Launcher.Masks
                                 //All other segments
                                 else if (nextPeriod == -1)//LastSegment
                                 {
-                                    if (sections[3].ToString().Length == 3)//Derived period
+                                    if (sections[sections.Length - 1].ToString().Length == 3)//Derived period
                                     {
                                         if (obj.Text.Substring(curStart, 1).Equals("_"))
                                         {
@@ -297,7 +297,7 @@ namespace XRC_9000_Launcher.Masks
                 obj.SelectionLength = curLength;
             }
             //Replace a selection containing a period, remove numeric and strip out "." characters and move end curser to backspace position
-            else if (curLength > 1)
+            else if (curLength >= 1)
             {
                 //Remove minons periods characters
                 for (int x = curStart; x < (curStart + curLength); x++)
