@@ -55,11 +55,11 @@ namespace XRC_9000_Launcher
 
     public abstract class ControllerConnectionArgs
     {
-        private String nm = "";
+        private String name = "";
         public String Name
         {
-            get => nm;
-            set => nm = value;
+            get => name;
+            set => name = value;
         }
 
         private Tuuid conToken = new Tuuid();
