@@ -34,7 +34,7 @@ namespace XRC_9000_Launcher.Masks
                         if ((e.KeyCode != Keys.Back) && (e.KeyCode != Keys.Delete))
                         {
                             //Enter data and demo
-                            if (((int)e.KeyCode >= 48 && (int)e.KeyCode <= 57) || ((int)e.KeyCode >= 96 && (int)e.KeyCode <= 105))//Only numeric
+                            if ((e.KeyCode >= Keys.D0 && e.KeyCode <= Keys.D9) || (e.KeyCode >= Keys.NumPad0 && e.KeyCode <= Keys.NumPad9))//Only numeric
                             {
                                 int prevPeriod = 0;//Possible period locations
                                 //clear special case of selected entire text, replace with template learn and teach value typed
@@ -108,7 +108,7 @@ namespace XRC_9000_Launcher.Masks
                                 //All other segments
                                 else if (nextPeriod == -1)//LastSegment
                                 {
-                                    if (sections[sections.Length - 1].ToString().Length == 3)//Derived period
+                                    if (sections[sections.Length - 1].Length == 3)//Derived period
                                     {
                                         if (obj.Text.Substring(curStart, 1).Equals("_"))
                                         {
@@ -173,7 +173,7 @@ namespace XRC_9000_Launcher.Masks
                             }
                             else//Typing unvalidated characters 
                             {
-                                if (e.KeyCode == Keys.OemPeriod || e.KeyValue == 110)//Auto Jump for full keypad
+                                if (e.KeyCode == Keys.OemPeriod || e.KeyCode == Keys.Decimal)//Auto Jump for full keypad
                                 {
                                     curStart = curStart + 1;
                                     e.SuppressKeyPress = true;
@@ -202,7 +202,7 @@ namespace XRC_9000_Launcher.Masks
                         if ((e.KeyCode != Keys.Back) && (e.KeyCode != Keys.Delete))
                         {
                             //Enter data and demo
-                            if (((int)e.KeyCode >= 48 && (int)e.KeyCode <= 57) || ((int)e.KeyCode >= 96 && (int)e.KeyCode <= 105))//Only numeric
+                            if ((e.KeyCode >= Keys.D0 && e.KeyCode <= Keys.D9) || (e.KeyCode >= Keys.NumPad0 && e.KeyCode <= Keys.NumPad9))//Only numeric
                             {
                                 nextPeriod = 0;
                                 nextPeriod = obj.Text.LastIndexOf(".");
