@@ -42,28 +42,28 @@ namespace XRC_9000_Launcher.DataEncoding
             if (ByteShift.GetUint32(cin).Equals(MAGIC_NUMBER))
             {
                 var crc = ByteShift.GetUint32(cin);
-                var stmp = new MemoryStream();
-                cin.CopyTo(stmp);
-                stmp.Seek(0, SeekOrigin.Begin);
-                var actCrc = ByteShift.GetCrc32(stmp.ToArray());
+                var payload = new MemoryStream();
+                cin.CopyTo(payload);
+                payload.Seek(0, SeekOrigin.Begin);
+                var actCrc = ByteShift.GetCrc32(payload.ToArray());
                 result.IsGoodCrc = actCrc.Equals(crc);
-                var ver = stmp.ReadByte();
+                var ver = payload.ReadByte();
                 if (ver <= ENCODING_FILE_VERSION)
                 {
-                    var cnt = ByteShift.GetUint16(stmp);
+                    var cnt = ByteShift.GetUint16(payload);
                     for (var i = 0; i < cnt; ++i)
                     {
-                        if (ReadTillNextRecord(stmp))
+                        if (ReadTillNextRecord(payload))
                         {
-                            var od = stmp.Position;
+                            var headerStart = payload.Position;
                             try
                             {
-                                var hd = ByteShift.GetUint16(stmp);
-                                var len = ByteShift.GetUint16(stmp);
+                                var recordCrc = ByteShift.GetUint16(payload);
+                                var len = ByteShift.GetUint16(payload);
                                 var b = new byte[len];
-                                stmp.Read(b, 0, len);
-                                var hdAct = ByteShift.GetCrc16CCITT(b);
-                                if (hd == hdAct)
+                                payload.Read(b, 0, len);
+                                var actRecordCrc = ByteShift.GetCrc16CCITT(b);
+                                if (recordCrc == actRecordCrc)
                                 {
                                     ControllerConnectionArgs record = null;
                                     var mis = new MemoryStream(b);
@@ -84,13 +84,13 @@ namespace XRC_9000_Launcher.DataEncoding
                                 }
                                 else
                                 {
-                                    result.BadRecordIndexes.Add(od - 4);
-                                    stmp.Seek(od, SeekOrigin.Begin);
+                                    result.BadRecordIndexes.Add(headerStart - 4);
+                                    payload.Seek(headerStart, SeekOrigin.Begin);
                                 }
                             }
                             catch (Exception)
                             {
-                                stmp.Seek(od, SeekOrigin.Begin);
+                                payload.Seek(headerStart, SeekOrigin.Begin);
                             }
                         }
                         else
