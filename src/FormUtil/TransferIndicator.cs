@@ -310,7 +310,7 @@ namespace XRC_9000_Launcher.FormUtil
             {
                 UpdateEstimatedTime();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 //Ignore - ANR 64102
             }
@@ -356,7 +356,7 @@ namespace XRC_9000_Launcher.FormUtil
                         // Convert.ToInt32 rounds the estimate to whole seconds; whole minutes and
                         // the Seconds part are shown below, so 3725 seconds reads as 62 minutes 5
                         // seconds.
-                        System.TimeSpan ts = new System.TimeSpan(0, 0, 0, System.Convert.ToInt32(estSec)); ;
+                        System.TimeSpan ts = new System.TimeSpan(0, 0, 0, System.Convert.ToInt32(estSec));
 
                         System.Text.StringBuilder sb = new System.Text.StringBuilder();
 
@@ -398,7 +398,7 @@ namespace XRC_9000_Launcher.FormUtil
                         }
                     }
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     //Ignore because it is a wierd error we ran into when moving around zones, the timer elapsed
                     //Evented after the estTimer had been killed
