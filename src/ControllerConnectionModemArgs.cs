@@ -12,13 +12,7 @@ namespace XRC_9000_Launcher
 
         public object Clone()
         {
-            ControllerConnectionModemArgs o = (ControllerConnectionModemArgs)this.MemberwiseClone();
-            if (DialNumber != null) o.DialNumber = (string)DialNumber.Clone();
-            if (SwitchPortSend != null) o.SwitchPortSend = (string)SwitchPortSend.Clone();
-            if (SwitchPortExpect != null) o.SwitchPortExpect = (string)SwitchPortExpect.Clone();
-            o.IsSwitchPort = this.IsSwitchPort;
-            o.SwitchPortDelay = this.SwitchPortDelay;
-            return o;
+            return this.MemberwiseClone();
         }
     }
 }
