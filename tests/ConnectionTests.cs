@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using XRC_9000_Launcher;
-using XRC_9000_Launcher.DataEncoding;
 using Xunit;
 
 namespace Tests
@@ -50,9 +49,7 @@ namespace Tests
             {
                 group.GrpIpConArgs.Add(member.ConToken, member);
             }
-            var os = new MemoryStream();
-            DataEncodingFactory.Encode(new[] { (ControllerConnectionArgs)group }.ToList(), os);
-            var decoded = (ControllerConnectionGroupArgs)DataEncodingFactory.Decode(new MemoryStream(os.ToArray())).Records[0];
+            var decoded = (ControllerConnectionGroupArgs)DataEncodingTests.Decode(DataEncodingTests.EncodeSr28(group)).Records[0];
 
             var nm = converter.ConvertGroupArg(decoded);
 

@@ -24,14 +24,14 @@ namespace Tests
             };
         }
 
-        private static byte[] EncodeSr28(params ControllerConnectionArgs[] records)
+        internal static byte[] EncodeSr28(params ControllerConnectionArgs[] records)
         {
             var os = new MemoryStream();
             DataEncodingFactory.Encode(records.ToList(), os);
             return os.ToArray();
         }
 
-        private static DecodeResults Decode(byte[] data)
+        internal static DecodeResults Decode(byte[] data)
         {
             return DataEncodingFactory.Decode(new MemoryStream(data));
         }
